@@ -641,7 +641,7 @@ namespace SweetsSkinPack
 
                 Name = "Chocolateturret",
                 NameToken = "Chocolateturret",
-                RootObject = DPSTurretObject.gameObject,
+                RootObject = turretModelSkinController.gameObject,
 
                 BaseSkins = new SkinDef[]
                 {
@@ -670,6 +670,9 @@ namespace SweetsSkinPack
 
             SkinDef Turretskin = Loadouts.CreateNewSkinDef(TurretSkinInfo);
             Loadouts.AddSkinToCharacter(DPSTurretObject, Turretskin);
+            SkinDef[][] turretSkinDefArrays = Reflection.GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
+            turretSkinDefArrays[(int)BodyCatalog.FindBodyIndex(DPSTurretObject)] = turretModelSkinController.skins;
+            Reflection.SetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins", turretSkinDefArrays);
 
             SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(Engioriginobject);
             GameObject rootObject = survivorDef.bodyPrefab;

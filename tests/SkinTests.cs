@@ -81,6 +81,8 @@ namespace SweetsSkinPack.Tests
             Assert.Same(Game.Body("EngiTurretBody"), minion.minionBodyPrefab);
             Assert.Same(turretSkins.Last(), minion.minionSkin);
             Assert.Equal("Chocolateturret", minion.minionSkin.nameToken);
+            Assert.Same(Game.Body("EngiTurretBody").GetComponentInChildren<ModelSkinController>().gameObject, minion.minionSkin.rootObject);
+            Assert.Same(turretSkins, Game.Skins("EngiTurretBody"));
             Assert.Equal("napolitan_MainTex", minion.minionSkin.rendererInfos.Single().defaultMaterial.GetTexture("_MainTex").name);
         }
 
