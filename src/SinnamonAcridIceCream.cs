@@ -623,7 +623,7 @@ namespace SweetsSkinPack
         }
         private void AddNapolitanEngineer()
         {
-            GameObject Engioriginobject = Resources.Load<GameObject>("prefabs/characterbodies/EngiBody");
+            GameObject EngiObject = Resources.Load<GameObject>("prefabs/characterbodies/EngiBody");
             GameObject DPSTurretObject = Resources.Load<GameObject>("prefabs/characterbodies/EngiTurretBody");
             GameObject TankTurretObject = Resources.Load<GameObject>("prefabs/characterbodies/EngiWalkerTurretBody");
 
@@ -674,7 +674,7 @@ namespace SweetsSkinPack
             turretSkinDefArrays[(int)BodyCatalog.FindBodyIndex(DPSTurretObject)] = turretModelSkinController.skins;
             Reflection.SetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins", turretSkinDefArrays);
 
-            SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(Engioriginobject);
+            SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(EngiObject);
             GameObject rootObject = survivorDef.bodyPrefab;
             Renderer[] renderers = rootObject.GetComponentsInChildren<Renderer>(true);
             ModelSkinController MSC = rootObject.GetComponentInChildren<ModelSkinController>();
